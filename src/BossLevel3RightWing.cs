@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Fires on a fixed interval and turns the spawn point by shootAngle after every shot.
+/// </summary>
+public class BossLevel3RightWing : MonoBehaviour {
+
+    public Sprite wingBrokenSprite;
+    public Transform bulletSpawn;
+    public float bulletDelay;
+    private float bulletDelayCount;
+    public GameObject bulletPrefab;
+    public bool allowToShoot;
+
+    public GameObject phutlua;
+    private float shootAngle;
+    private float maxShootAngle = 60;
+    private float minShootAngle = -60;
+    private float deltaShootAngle = 20;
+
+    void Start() {
+        this.allowToShoot = false;
+        this.shootAngle = minShootAngle;
+    }
+
+    void shoot() {
+        var bullet = (GameObject)Instantiate(this.bulletPrefab, this.bulletSpawn.position, Quaternion.Euler(new Vector3(0,0,20f)));
+        this.bulletSpawn.Rotate(new Vector3(0, 0, this.shootAngle));
+        // eulerAngles.z lies in 0-360, so negative angles read as large values, e.g. -60 reads
+        // 300, which already passes the 60 check.
+        if (this.bulletSpawn.rotation.eulerAngles.z >= this.maxShootAngle) {
+            this.shootAngle = this.minShootAngle;
+        }
+    }
+
+    /// <summary>
+    /// Breaking this wing ends the fight through the parent's bossDestroyed.
+    /// </summary>
+    public void brokenWing() {
+        this.allowToShoot = false;
+        this.gameObject.tag = "destroyed";
+        this.gameObject.GetComponent<SpriteRenderer>().enabled = true;
+        this.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+        this.gameObject.GetComponent<SpriteRenderer>().sprite = wingBrokenSprite;
+        this.gameObject.transform.parent.gameObject.GetComponent<BossLevel3>().bossDestroyed();
+        if (this.phutlua) this.phutlua.SetActive(false);
+    }
+
+    void Update() {
+        if (this.allowToShoot) {
+            this.bulletDelayCount += Time.deltaTime;
+            if (this.bulletDelayCount >= this.bulletDelay) {
+                shoot();
+                this.bulletDelayCount = 0;
+            }
+        }
+    }
+}
