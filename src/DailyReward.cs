@@ -23,6 +23,8 @@ public class DailyReward : MonoBehaviour
 	private bool offline;
 	public Animation giftAnim;
 	private bool readyGetTime;
+	// The time server GetNetworkTime asks; a setting, so a machine without network can name itself.
+	public string ntpServer = "pool.ntp.org";
     void Start(){
 		if(!Services.instance.isOnline()){
 			inforTime.text = "Offline";
@@ -255,7 +257,6 @@ public class DailyReward : MonoBehaviour
     }
     public DateTime GetNetworkTime()
     {
-        const string ntpServer = "pool.ntp.org";
 
         // NTP message size
         var ntpData = new byte[48];

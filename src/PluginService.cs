@@ -9,7 +9,7 @@ public class PluginService : MonoBehaviour {
 
     public static PluginService INSTANCE;
 
-    AndroidJavaClass jc;
+    protected AndroidJavaClass jc;
     string idAdmobBanner = "YOUR_ADMOB_BANNER_ID";
     string idAdmobInterstitial = "YOUR_ADMOB_INTERSTITIAL_ID";
     string gameId = "YOUR_ADS_GAME_ID";

@@ -19,7 +19,7 @@ public static class iTweenCallMethod
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
 	/// <param name="easyType">Easy type.</param>
 	/// <param name="name">Name.</param>
-	public static void Move (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name, iTween.LoopType loopType)
+	public static void Move (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		// Hashtable.Add throws on a repeated key, so each option must be added only once.
 		Hashtable hashTable = new Hashtable ();
@@ -60,7 +60,7 @@ public static class iTweenCallMethod
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
 	/// <param name="easyType">Easy type.</param>
 	/// <param name="name">Name.</param>
-	public static void Scale (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name, iTween.LoopType loopType)
+	public static void Scale (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		Hashtable hashTable = new Hashtable ();
 		hashTable.Add ("from", fr);
@@ -137,7 +137,7 @@ public static class iTweenCallMethod
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
 	/// <param name="easyType">Easy type.</param>
 	/// <param name="name">Name.</param>
-	public static void Alpha (GameObject go, float fr, float to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name, iTween.LoopType loopType)
+	public static void Alpha (GameObject go, float fr, float to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		Hashtable hashTable = new Hashtable ();
 		hashTable.Add ("from", fr);
@@ -182,7 +182,7 @@ public static class iTweenCallMethod
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
 	/// <param name="easyType">Easy type.</param>
 	/// <param name="name">Name.</param>
-	public static void Rotation (GameObject go, Vector3 fr, Vector3 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name, iTween.LoopType loopType)
+	public static void Rotation (GameObject go, Vector3 fr, Vector3 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		Hashtable hashTable = new Hashtable ();
 		hashTable.Add ("from", fr);
