@@ -22,9 +22,9 @@ public class EBullet1 : MonoBehaviour {
 		target = playerObject.transform.position;
         normalizeDirection = (target - startPosition).normalized;
 
-        // Level 9 scales by endlessLevel instead. With a rate of 0.1, level 3 gives damage × 1.3,
+        // Endless (level 0) scales by endlessLevel instead. With a rate of 0.1, level 3 gives damage × 1.3,
         // and endless level 1 leaves damage unchanged.
-        if (GameConstant.getLevelSelected () != 9) {
+        if (GameConstant.getLevelSelected () != 0) {
 			damage = damage * (1 + GameConstant.rateDamageByLevel * GameConstant.getLevelSelected());
 		} else {
 			damage = damage * (1 + GameConstant.rateDamageByLevel * (GameController.instance.endlessLevel - 1));

@@ -11,9 +11,9 @@ public class EBullet2 : MonoBehaviour {
     private Vector3 bounceDirection;
     void Start() {
         playerObject = GameObject.FindGameObjectWithTag("Player");
-        // Damage is scaled once at spawn. Level 9 uses endlessLevel - 1 instead, so endless level
+        // Damage is scaled once at spawn. Endless (level 0) uses endlessLevel - 1 instead, so endless level
         // 1 adds nothing.
-        if (GameConstant.getLevelSelected() != 9)
+        if (GameConstant.getLevelSelected() != 0)
         {
             damage = damage * (1 + GameConstant.rateDamageByLevel * GameConstant.getLevelSelected());
         }

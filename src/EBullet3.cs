@@ -22,7 +22,7 @@ public class EBullet3 : MonoBehaviour {
         normalizeDirection = (target - startPosition).normalized;
         // Damage is scaled once here, so bullets already in flight are not affected by a later
         // level change.
-        if (GameConstant.getLevelSelected () != 9) {
+        if (GameConstant.getLevelSelected () != 0) {
 			damage = damage * (1 + GameConstant.rateDamageByLevel * GameConstant.getLevelSelected());
 		} else {
 			damage = damage * (1 + GameConstant.rateDamageByLevel * (GameController.instance.endlessLevel - 1));

@@ -5,9 +5,9 @@ public class EBullet4 : MonoBehaviour {
 	public float damage;
 	public float speed = 1f;
 	void Start() {
-		// Damage is scaled once at spawn. Level 9 uses endlessLevel - 1, so endless level 1 is
+		// Damage is scaled once at spawn. Endless (level 0) uses endlessLevel - 1, so endless level 1 is
 		// unscaled.
-		if (GameConstant.getLevelSelected () != 9) {
+		if (GameConstant.getLevelSelected () != 0) {
 			damage = damage * (1 + GameConstant.rateDamageByLevel * GameConstant.getLevelSelected());
 		} else {
 			damage = damage * (1 + GameConstant.rateDamageByLevel * (GameController.instance.endlessLevel - 1));

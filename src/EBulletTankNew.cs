@@ -13,9 +13,9 @@ public class EBulletTankNew : MonoBehaviour
 	void Start()
 	{
 		playerObject = GameObject.FindGameObjectWithTag("Player");
-		// Level 9 scales by endlessLevel instead. E.g. with a rate of 0.1 at level 3, a damage of
+		// Endless (level 0) scales by endlessLevel instead. E.g. with a rate of 0.1 at level 3, a damage of
 		// 5 becomes 6.5.
-		if(GameConstant.getLevelSelected() != 9){
+		if(GameConstant.getLevelSelected() != 0){
 			damage = damage * (1 + GameConstant.rateDamageByLevel*GameConstant.getLevelSelected());
 		}
 		else

@@ -22,15 +22,15 @@ public class EnemyAttribute : MonoBehaviour {
     public SpriteRenderer[] spMore;
 
 	/// <summary>
-	/// Scales stats once from the stored level. Below 2000 health and outside level 9, level 5
+	/// Scales stats once from the stored level. Below 2000 health and outside endless (level 0), level 5
 	/// turns 20 health into 26 and 50 score into 65. At 2000 or more on any level, health scales by
-	/// endless round: round 3 turns 2000 into 6000, and score is unchanged. On level 9, health
+	/// endless round: round 3 turns 2000 into 6000, and score is unchanged. In endless, health
 	/// below 2000 is kept and only score scales by round. maxHealth is set in every branch for the
 	/// ratio in takeHit.
 	/// </summary>
 	void Start () {
         int selectedLevel = GameConstant.getLevelSelected();
-        if(health < 2000 && selectedLevel != 9)
+        if(health < 2000 && selectedLevel != 0)
         {
             health = health + GameConstant.rateHealthByLevel * selectedLevel * health;
             score = Mathf.RoundToInt(score + GameConstant.rateHealthByLevel * selectedLevel * score);
@@ -40,7 +40,7 @@ public class EnemyAttribute : MonoBehaviour {
             health = health + GameConstant.rateHealthBossByLevel * (GameController.instance.roundEndless-1)* health;
             maxHealth = health;
         }
-        else if(health < 2000 && selectedLevel == 9)
+        else if(health < 2000 && selectedLevel == 0)
         {
             maxHealth = health;
             score = Mathf.RoundToInt(score + GameConstant.rateHealthByLevel * (GameController.instance.roundEndless - 1) * score);

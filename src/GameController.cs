@@ -764,7 +764,7 @@ public class GameController : MonoBehaviour
 
 	void updateUnlockAchievement()
 	{
-		if (Services.instance == null || Services.instance.isOnline() || !AudioManager.instance)
+		if (Services.instance == null || !Services.instance.isOnline() || !AudioManager.instance)
 		{
 			return;
 		}

@@ -97,10 +97,9 @@ public class Player_SpaceShip : MonoBehaviour {
 	void shoot ()
 	{
 		
-		// Here the counters move down instead of up.
 		if (countGroupBulletDelay < groupBulletDelay && readyToShoot == false)
 		{
-			countGroupBulletDelay -= Time.deltaTime;
+			countGroupBulletDelay += Time.deltaTime;
 			fireSpark.SetActive(false);
 		}
 		else
@@ -112,7 +111,7 @@ public class Player_SpaceShip : MonoBehaviour {
 
 		if (countTimeDelay < bulletDelay)
 		{
-			countTimeDelay -= Time.deltaTime;
+			countTimeDelay += Time.deltaTime;
 			
 			fireSpark.SetActive(false);
 			
