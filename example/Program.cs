@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -111,7 +110,7 @@ public static class Program
 		Say("side menu after 10 s: content at " + m.menu.transform.FindChild("Mark").FindChild("Content").position);
 		Input.PressKey(KeyCode.Escape);
 		Engine.Run(0.5f);
-		Say("back key: exit dialog " + (m.exitDialog.activeSelf ? "open" : "closed"));
+		Say("back key: exit dialog " + (m.exitDialog.activeSelf ? "open" : "closed") + ", scaled in to " + m.exitDialog.transform.localScale);
 		Input.PressKey(KeyCode.Escape);
 		Engine.Run(0.5f);
 		Say("back key again: exit dialog " + (m.exitDialog.activeSelf ? "open" : "closed"));
@@ -164,14 +163,19 @@ public static class Program
 			if (g.endlessLevel > level) Say("endless: boss " + level + " (" + bosses[(level - 1) % 7].name + ") beaten, score " + g.totalScore + ", lives " + g.life);
 		}
 		Fly(15, null);
-		Say("endless round " + g.roundEndless + ": stars " + stars + " -> " + GameConstant.getStars() + " (shows '" + g.uiStarPlus.text + "')"
-			+ "; enemy bullet damage / plane score in round 1: " + before + ", in round " + g.roundEndless + ": " + Scaling());
+		string after = Scaling();
+		Say("endless round " + g.roundEndless + ": stars " + stars + " -> " + GameConstant.getStars() + " (shows '" + g.uiStarPlus.text + "'), items taken: " + Taken()
+			+ ", enemy bullets turned away by the shield: " + deflected.Count
+			+ "; enemy bullet damage / plane score in round 1: " + before + ", in round " + g.roundEndless + ": " + after);
 		Fly(900, () => g.rateDialog.activeSelf || g.dialogFailed.activeSelf, false);
 		Result(g, 0);
 	}
 
+	// Waits for an enemy plane and one of its bullets to start, then reads them
 	static string Scaling()
 	{
+		Fly(30, () => UnityEngine.Object.FindObjectsOfType<EBullet1>().Length > 0 && UnityEngine.Object.FindObjectsOfType<Enemy1>().Length > 0);
+		Fly(0.1f, null);
 		var damage = UnityEngine.Object.FindObjectsOfType<EBullet1>().Select(b => b.damage).DefaultIfEmpty().Max();
 		var score = UnityEngine.Object.FindObjectsOfType<Enemy1>().Select(e => e.GetComponent<EnemyAttribute>().score).DefaultIfEmpty().Max();
 		return damage.ToString("0.0") + " / " + score;
@@ -182,12 +186,14 @@ public static class Program
 	{
 		Find<LevelSelectScript>().selectLevel(level);
 		Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Level" + level, 5);
-		Say("level " + level + " chosen: scene " + SceneManager.GetActiveScene().name + ", selectedLevel " + GameConstant.getLevelSelected());
 		var g = GameController.instance;
+		Engine.Run(1);
+		Say("level " + level + " chosen: scene " + SceneManager.GetActiveScene().name + ", selectedLevel " + GameConstant.getLevelSelected()
+			+ ", plane flew in to " + g.player.transform.position + ", movable " + g.allowToMove);
 		if (extras) Extras(g);
 		int mark = AndroidJavaObject.log.Count;
 		Fly(240, () => g.rateDialog.activeSelf || g.dialogComplete.activeSelf || g.dialogFailed.activeSelf);
-		Say("level over: score " + g.totalScore + ", items taken: " + Taken() + (g.bossHealthGroup.activeSelf ? ", boss health " + g.bossHealthUI.fillAmount : "")
+		Say("level over: score " + g.totalScore + ", items taken: " + Taken() + (g.airPort ? ", airport " + Active(g.airPort) : "") + (g.bossHealthGroup.activeSelf ? ", boss health " + g.bossHealthUI.fillAmount : "")
 			+ ", android: " + string.Join("; ", AndroidJavaObject.log.Skip(mark).Where(c => c.StartsWith("AddScore") || c.StartsWith("Unlock"))));
 		taken.Clear();
 		Result(g, level);
@@ -238,6 +244,7 @@ public static class Program
 	static string Health() { var p = GameController.instance.player.GetComponent<PlayerAttribute>(); return p.health + "/" + p.maxHealth; }
 
 	static readonly System.Collections.Generic.List<string> taken = new System.Collections.Generic.List<string>();
+	static readonly System.Collections.Generic.HashSet<object> deflected = new System.Collections.Generic.HashSet<object>(System.Collections.Generic.ReferenceEqualityComparer.Instance);
 	static bool holding;
 
 	static string Taken() { return string.Join(", ", taken.GroupBy(t => t).Select(t => t.Key + " x" + t.Count())); }
@@ -270,6 +277,12 @@ public static class Program
 			else Input.SetMouseButton(holding = false);
 			Engine.Step();
 			foreach (var item in items) if (!item.o) taken.Add(item.kind.ToString());
+			if (f % 30 == 0)
+			{
+				deflected.UnionWith(UnityEngine.Object.FindObjectsOfType<EBullet1>().Where(b => b.changeDirection));
+				deflected.UnionWith(UnityEngine.Object.FindObjectsOfType<EBullet2>().Where(b => b.changeDirection));
+				deflected.UnionWith(UnityEngine.Object.FindObjectsOfType<EBulletTankNew>().Where(b => b.changeDirection));
+			}
 		}
 		Input.SetMouseButton(holding = false);
 	}
