@@ -28,7 +28,7 @@ namespace UnityEngine
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
 
-		public Material sharedMaterial { get { return shared ?? (shared = new Material(name)); } set { shared = value; own = false; } }
+		public Material sharedMaterial { get { return shared ?? (shared = new Material(name)); } }
 		public Material material
 		{
 			get

@@ -86,15 +86,7 @@ namespace UnityEngine
 		internal bool active = true;
 		public string tag = "Untagged";
 
-		public GameObject(string name, params Type[] types)
-		{
-			this.name = name;
-			bool rect = Array.IndexOf(types, typeof(RectTransform)) >= 0;
-			Attach(rect ? new RectTransform() : new Transform());
-			Engine.Register(this);
-			foreach (Type t in types)
-				if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
-		}
+		public GameObject(string name) : this(name, new Transform()) { }
 
 		internal GameObject(string name, Transform transform)
 		{
