@@ -45,7 +45,8 @@ public static partial class Scenes
 		if (atMainMenu) return plane;
 
 		plane.With<BoxCollider2D>(b => b.size = new Vector2(60, 60)).With<TweenPosition>(t => t.enabled = false).With<TweenAlpha>(t => t.enabled = false);
-		GameObject wing1 = WingMan(plane, -90), wing2 = WingMan(plane, 90);
+		GameObject sideBullet = Engine.Prefab(Shot<Bullet1>("side bullet", b => b.bullet1Speed = 12));
+		GameObject wing1 = WingMan(plane, -90, sideBullet), wing2 = WingMan(plane, 90, sideBullet);
 		return plane.With<PlayerController>(p =>
 		{
 			p.turnSpriteList = Arts("turn right", 8);
@@ -54,19 +55,31 @@ public static partial class Scenes
 			p.sideBullet1Spawn = Obj("sideBullet1Spawn", plane, null, -40, 0).transform;
 			p.sideBullet2Spawn = Obj("sideBullet2Spawn", plane, null, 40, 0).transform;
 			p.fireBallPrefab = Engine.Prefab(Obj("fireball", null, "playerBullet").With<SpriteRenderer>().With<CircleCollider2D>(c => c.radius = 20).With<Bullet3>(b => b.xSpeed = 3));
-			p.sideBulletPrefab = Engine.Prefab(Shot<Bullet1>("side bullet", b => b.bullet1Speed = 12));
+			p.sideBulletPrefab = sideBullet;
 			p.superBulletPrefab = Engine.Prefab(Shot<Bullet5>("super bullet", b => b.bullet1Speed = 20));
 			p.playerRocketPrefab = Engine.Prefab(Shot<PlayerRocket>("rocket", r => { r.speed = 500; r.rotateSpeed = 5; }));
 			p.wingman1 = wing1;
 			p.wingman2 = wing2;
-			p.explosion = Obj("explosion", plane).With<ExplosionPlayer>().Off();
+			p.explosion = PlayerExplosion(plane);
 			p.shield = Obj("shield", plane).With<SpriteRenderer>().With<CircleCollider2D>(c => c.radius = 70).With<PlayerShield>().Off();
 		});
 	}
 
-	static GameObject WingMan(GameObject plane, float x)
+	// The end of its animation (in the scene) calls endAnimation; it plays again each time it is shown
+	static GameObject PlayerExplosion(GameObject plane)
 	{
-		return Obj("wingman", plane, null, x, -40).With<SpriteRenderer>().With<WingMan>(w => w.formationPos = new Vector3(x, -40, 0)).Off();
+		GameObject blast = Obj("explosion", plane).With<ExplosionPlayer>();
+		return blast.With<TweenScale>(t =>
+		{
+			t.from = new Vector3(0.5f, 0.5f, 1); t.duration = 0.5f;
+			t.AddOnFinished(blast.GetComponent<ExplosionPlayer>().endAnimation); t.AddOnFinished(t.ResetToBeginning); t.AddOnFinished(t.PlayForward);
+		}).Off();
+	}
+
+	static GameObject WingMan(GameObject plane, float x, GameObject bullet)
+	{
+		return Obj("wingman", plane, null, x, -40).With<SpriteRenderer>()
+			.With<WingMan>(w => { w.formationPos = new Vector3(x, -40, 0); w.bulletPrefab = bullet; w.bulletDelay = 0.3f; }).Off();
 	}
 
 	static GameObject Shot<T>(string name, Action<T> set) where T : Component
@@ -117,7 +130,8 @@ public static partial class Scenes
 	static GameObject NuclearPrefab()
 	{
 		GameObject bomb = Obj("nuclear");
-		GameObject blast = Obj("explosion", bomb).With<ExplosionNuclear>().Off();
+		GameObject blast = Obj("explosion", bomb).With<ExplosionNuclear>();
+		blast.With<TweenScale>(t => { t.from = new Vector3(0.5f, 0.5f, 1); t.duration = 1; t.AddOnFinished(blast.GetComponent<ExplosionNuclear>().removeObject); }).Off();
 		GameObject halo = Obj("halo", bomb).Off();
 		return bomb.With<NuclearEffect>(n => { n.speed = 900; n.explosion = blast; n.halo = halo; });
 	}

@@ -99,9 +99,10 @@ public static class Program
 		Engine.Run(0.5f);
 		Say("daily reward collected: day " + PlayerPrefs.GetInt("daysPlay") + ", item " + reward.item.sprite.name + " " + reward.numberGetReward.text
 			+ ", lives " + GameConstant.getLife() + ", bombs " + GameConstant.getNuclear() + ", dialog " + (m.rewardDialog.activeSelf ? "open" : "closed"));
-		reward.thank();
+		Input.PressKey(KeyCode.Escape);
 		Engine.Run(2);
-		Say("thanked: dialog " + (m.rewardDialog.activeSelf ? "open" : "closed") + ", countdown: '" + reward.inforTime.text + "'");
+		m.ShowRewardDialog();
+		Say("back key on the reward: dialog " + (m.rewardDialog.activeSelf ? "open" : "closed") + ", countdown: '" + reward.inforTime.text + "', gift button again: lives " + GameConstant.getLife());
 
 		m.ShowMenu();
 		Engine.Run(1);
@@ -134,7 +135,7 @@ public static class Program
 		Engine.Run(1);
 		m = Find<MainMenuScript>();
 		m.attributeBarFire.transform.FindChild("btUpgradeFire").gameObject.SendMessage("OnClick");
-		Say("back in the main menu, fire upgraded with a star: " + Menu());
+		Say("back in the main menu, fire upgraded with a star: " + Menu() + ", daily reward countdown '" + Find<DailyReward>().inforTime.text + "'");
 		m.toLevelSelect();
 		Engine.RunUntil(() => SceneManager.GetActiveScene().name == "LevelSelect", 5);
 		Engine.Run(1);
@@ -193,27 +194,31 @@ public static class Program
 		if (extras) Extras(g);
 		int mark = AndroidJavaObject.log.Count;
 		Fly(240, () => g.rateDialog.activeSelf || g.dialogComplete.activeSelf || g.dialogFailed.activeSelf);
-		Say("level over: score " + g.totalScore + ", items taken: " + Taken() + (g.airPort ? ", airport " + Active(g.airPort) : "") + (g.bossHealthGroup.activeSelf ? ", boss health " + g.bossHealthUI.fillAmount : "")
+		int wingHits = wingShots.Count(b => !b.gameObject.activeSelf && b.transform.position.y < 600);
+		Say("level over: score " + g.totalScore + ", items taken: " + Taken() + (wingShots.Count > 0 ? ", wingman shots " + wingShots.Count + " (" + wingHits + " hit)" : "") + (g.airPort ? ", airport " + Active(g.airPort) : "") + (g.bossHealthGroup.activeSelf ? ", boss health " + g.bossHealthUI.fillAmount : "")
 			+ ", android: " + string.Join("; ", AndroidJavaObject.log.Skip(mark).Where(c => c.StartsWith("AddScore") || c.StartsWith("Unlock"))));
 		taken.Clear();
+		wingShots.Clear();
 		Result(g, level);
 	}
 
-	// The rate prompt answered "later", then the result dialog
+	// The rate prompt answered "now" on level 2, else "later", then the result dialog
 	static void Result(GameController g, int level)
 	{
 		bool prompt = g.rateDialog.activeSelf;
 		if (prompt)
 		{
-			g.LaterRate();
+			if (level == 2) g.RateNow(); else g.LaterRate();
 			Engine.Run(2);
 		}
 		bool complete = g.dialogComplete.activeSelf;
 		Transform bg = (complete ? g.dialogComplete : g.dialogFailed).transform.FindChild("dialogbg");
-		Say((prompt ? "rate prompt answered later; " : "") + (complete ? "mission complete" : "mission failed")
+		Say((prompt ? "rate prompt answered " + (level == 2 ? "now" : "later") + "; " : "") + (complete ? "mission complete" : "mission failed")
 			+ ": stars " + Enumerable.Range(1, 3).Count(i => bg.FindChild("Star").FindChild("bg").FindChild("" + i).gameObject.activeSelf)
 			+ ", score " + Text(bg.FindChild("Score").FindChild("Text").gameObject) + ", high score " + Text(bg.FindChild("HighScore").FindChild("Text").gameObject)
-			+ (complete ? ", level " + (level + 1) + " unlocked " + GameConstant.getUnlockedLevel(level + 1) + ", lives saved " + PlayerPrefs.GetInt("life") : "")
+			+ (complete ? ", level " + (level + 1) + " unlocked " + GameConstant.getUnlockedLevel(level + 1) + ", lives saved " + PlayerPrefs.GetInt("life")
+				+ ", high-score table " + string.Join(" ", Enumerable.Range(0, 10).Select(i => PlayerPrefs.GetInt("highScore" + level + "_" + (9 - i))).Where(v => v > 0))
+				: ", plane explosion " + Active(g.player.GetComponent<PlayerController>().explosion))
 			+ ", stars total " + GameConstant.getStars());
 	}
 
@@ -237,13 +242,15 @@ public static class Program
 		Engine.Run(1);
 		g.pauseGame();
 		Engine.Run(1);
-		Say("resumed: dialog " + Active(g.dialogPauseGame) + ", high scores " + Active(g.highScoreDialog) + ", time scale " + Time.timeScale);
+		Say("resumed: dialog " + Active(g.dialogPauseGame) + ", high scores " + Active(g.highScoreDialog) + ", time scale " + Time.timeScale
+			+ ", bombs left in the scene " + UnityEngine.Object.FindObjectsOfType<NuclearEffect>().Length);
 	}
 
 	static string Active(GameObject go) { return go.activeSelf ? "shown" : "hidden"; }
 	static string Health() { var p = GameController.instance.player.GetComponent<PlayerAttribute>(); return p.health + "/" + p.maxHealth; }
 
 	static readonly System.Collections.Generic.List<string> taken = new System.Collections.Generic.List<string>();
+	static readonly System.Collections.Generic.HashSet<Bullet1> wingShots = new System.Collections.Generic.HashSet<Bullet1>();
 	static readonly System.Collections.Generic.HashSet<object> deflected = new System.Collections.Generic.HashSet<object>(System.Collections.Generic.ReferenceEqualityComparer.Instance);
 	static bool holding;
 
@@ -277,6 +284,8 @@ public static class Program
 			else Input.SetMouseButton(holding = false);
 			Engine.Step();
 			foreach (var item in items) if (!item.o) taken.Add(item.kind.ToString());
+			// The wingmen fire side bullets straight up; the plane's own side bullets fly sideways
+			wingShots.UnionWith(UnityEngine.Object.FindObjectsOfType<Bullet1>().Where(b => b.name.StartsWith("side bullet") && b.transform.eulerAngles.z == 0));
 			if (f % 30 == 0)
 			{
 				deflected.UnionWith(UnityEngine.Object.FindObjectsOfType<EBullet1>().Where(b => b.changeDirection));

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The trusted time for the daily reward, asked once through DailyReward.GetNetworkTime.
-/// noInternet is set when that fails; isReady once either is known.
+/// The trusted time for the daily reward, asked through DailyReward.GetNetworkTime each time its
+/// scene starts. noInternet is set when that fails; isReady once either is known.
 /// </summary>
 public class EZ_Time : MonoBehaviour {
 	public static bool isReady;
@@ -11,9 +11,9 @@ public class EZ_Time : MonoBehaviour {
 	public static DateTime myDateTime;
 
 	void Start () {
-		if (isReady) return;
 		try {
 			myDateTime = FindObjectOfType<DailyReward> ().GetNetworkTime ();
+			noInternet = false;
 		} catch {
 			noInternet = true;
 		}

@@ -573,9 +573,9 @@ public class GameController : MonoBehaviour
 			highScore = totalScore;
 		}
 		dialogComplete.transform.FindChild("dialogbg").FindChild("HighScore").FindChild("Text").GetComponent<Text>().text = "" + highScore;
-		// After the ascending sort, index 0 holds the lowest stored value, so the score overwrites
+		// After the ascending sort, index 0 holds the lowest stored value, so the run's score overwrites
 		// the lowest slot before re-sorting and saving slots 0 to 9.
-		listHighScore[0] = (int)highScore;
+		listHighScore[0] = (int)totalScore;
 		System.Array.Sort(listHighScore);
 		for (int i = 0; i < 10; i++)
 		{
@@ -865,11 +865,11 @@ public class GameController : MonoBehaviour
 		PlayerPrefs.SetInt("haveRated", 1);
 		iTweenCallMethod.Scale(rateDialog, Vector2.one, Vector2.zero, GameConstant.timeFade, 0, true, iTween.EaseType.easeInOutExpo);
 		StartCoroutine(DisableRate());
-		if (dialogFailed.activeSelf)
+		if (!missionComplete)
 		{
 			MissionFaild();
 		}
-		if (dialogComplete.activeSelf)
+		else
 		{
 			MissionCompleted();
 		}

@@ -448,7 +448,7 @@ public class MainMenuScript : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (isShowReward) {
-                ShowRewardDialog();
+                dailyReward.thank();
             }
             else if (isShowSettings) {
 				closeSetting ();

@@ -42,16 +42,20 @@ public class LevelTests : GameTest
 		Assert.Equal(after, Health(g).health);
 	}
 
-	[Fact]
-	public void WinningShowsRatePromptThenMissionCompleteWithStarsAndUnlocks()
+	// Either answer to the rate prompt goes on to the result; "now" also rates and saves it
+	[Theory]
+	[InlineData("LaterRate")]
+	[InlineData("RateNow")]
+	public void WinningShowsRatePromptThenMissionCompleteWithStarsAndUnlocks(string answer)
 	{
 		var g = Game.Level(1);
 		g.totalScore = 1000;
 		g.winGame();
 		Assert.True(Engine.RunUntil(() => g.rateDialog.activeSelf, 6));
 		Assert.False(g.dialogComplete.activeSelf);
-		g.LaterRate();
+		typeof(GameController).GetMethod(answer).Invoke(g, null);
 		Engine.Run(1.5f);
+		Assert.Equal(answer == "RateNow" ? 1 : 0, PlayerPrefs.GetInt("haveRated"));
 		Assert.False(g.rateDialog.activeSelf);
 		Assert.True(g.dialogComplete.activeSelf);
 		Assert.Equal(3, Game.StarsShown(g.dialogComplete));
@@ -74,9 +78,12 @@ public class LevelTests : GameTest
 		Engine.Run(1.5f);
 		Assert.Equal(0, g.life);
 		Assert.Equal(40, Health(g).health);
+		Assert.False(player.explosion.activeSelf);
 		Assert.False(g.rateDialog.activeSelf);
 		player.takeHit(1000);
+		Assert.True(player.explosion.activeSelf);
 		Assert.True(Engine.RunUntil(() => g.rateDialog.activeSelf, 1.5f));
+		Assert.False(player.explosion.activeSelf);
 		g.LaterRate();
 		Assert.True(g.dialogFailed.activeSelf);
 		Assert.False(g.dialogComplete.activeSelf);
@@ -121,6 +128,8 @@ public class LevelTests : GameTest
 		Assert.Equal("2", Game.Text(g.btNuclear, "Text"));
 		Assert.All(wave, e => Assert.Equal(0, e.health));
 		Assert.Equal(wave.Sum(e => e.score), g.totalScore);
+		Engine.Run(2);
+		Assert.Equal(0, Game.Count<NuclearEffect>());
 	}
 
 	[Fact]

@@ -153,6 +153,37 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void BackKeyClosesTheDailyRewardSoTheGiftIsTakenOnce()
+	{
+		Game.Start("MainMenu");
+		var m = Menu();
+		m.ShowRewardDialog();
+		Input.PressKey(KeyCode.Escape);
+		Engine.Run(1);
+		Assert.False(m.rewardDialog.activeSelf);
+		m.ShowRewardDialog();
+		Assert.Equal(4, GameConstant.getLife());
+		Assert.Equal("23:59:59", Game.Find<DailyReward>().inforTime.text);
+	}
+
+	internal static void SaveLastGift(DateTime last)
+	{
+		PlayerPrefs.SetInt("LastOpened_Year", last.Year); PlayerPrefs.SetInt("LastOpened_Month", last.Month); PlayerPrefs.SetInt("LastOpened_Day", last.Day);
+		PlayerPrefs.SetInt("LastOpened_Hours", last.Hour); PlayerPrefs.SetInt("LastOpened_Minutes", last.Minute); PlayerPrefs.SetInt("LastOpened_Seconds", last.Second);
+	}
+
+	// Each visit asks the time again: a first answer an hour old must not stretch the wait
+	[Fact]
+	public void LaterMenuVisitCountsTheWaitFromTheCurrentTime()
+	{
+		DateTime last = DateTime.UtcNow.AddMinutes(-10);
+		EZ_Time.isReady = true;
+		EZ_Time.myDateTime = last.AddMinutes(-50);
+		Game.Start("MainMenu", () => SaveLastGift(last));
+		Assert.StartsWith("23:49:", Game.Find<DailyReward>().inforTime.text);
+	}
+
+	[Fact]
 	public void SideMenuClosesItselfAfterTenSecondsAndBackKeyTogglesExitDialog()
 	{
 		Game.Start("MainMenu");

@@ -40,7 +40,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void WingmenFlyInBesideThePlayerAndLeaveAfterThreeSeconds()
+	public void WingmenFlyInBesideThePlayerShootAndLeaveAfterThreeSeconds()
 	{
 		var g = Game.Level(1);
 		PlayerController player = Take(g, ItemController.ItemType.WingMan);
@@ -49,6 +49,9 @@ public class PlayerTests : GameTest
 		Assert.True(player.wingman1.activeSelf && player.wingman2.activeSelf);
 		Assert.InRange((player.wingman1.transform.localPosition - new Vector3(-90, -40, 0)).magnitude, 0, 2);
 		Assert.InRange((player.wingman2.transform.localPosition - new Vector3(90, -40, 0)).magnitude, 0, 2);
+		float[] shots = UnityEngine.Object.FindObjectsOfType<Bullet1>().Select(b => b.transform.position.x - g.player.transform.position.x).ToArray();
+		Assert.Contains(shots, x => x == -90);
+		Assert.Contains(shots, x => x == 90);
 		Assert.True(Engine.RunUntil(() => !player.wingman1.activeSelf, 2.5f));
 		Assert.False(player.wingman2.activeSelf);
 		Assert.InRange(Time.time - taken, 2.9f, 3.1f);

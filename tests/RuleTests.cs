@@ -39,8 +39,11 @@ public class RuleTests : GameTest
 		Assert.Equal(credited, GameConstant.getStars());
 	}
 
-	[Fact]
-	public void NewHighScoreReplacesTheLowestAndTheTableStaysSorted()
+	// The run's score replaces the lowest entry, whether or not it beats the best (100)
+	[Theory]
+	[InlineData(150, new[] { 20, 30, 40, 50, 60, 70, 80, 90, 100, 150 })]
+	[InlineData(50, new[] { 20, 30, 40, 50, 50, 60, 70, 80, 90, 100 })]
+	public void RunScoreReplacesTheLowestAndTheTableStaysSorted(int score, int[] table)
 	{
 		var g = Game.Level(1, seed: () =>
 		{
@@ -48,11 +51,11 @@ public class RuleTests : GameTest
 			PlayerPrefs.SetFloat("highScore1", 100);
 			for (int i = 0; i < 10; i++) PlayerPrefs.SetInt("highScore1_" + i, 10 * (i + 1));
 		});
-		g.totalScore = 150;
+		g.totalScore = score;
 		g.showMissionCompleteDialog();
-		Assert.Equal(new[] { 20, 30, 40, 50, 60, 70, 80, 90, 100, 150 }, Enumerable.Range(0, 10).Select(i => PlayerPrefs.GetInt("highScore1_" + i)));
+		Assert.Equal(table, Enumerable.Range(0, 10).Select(i => PlayerPrefs.GetInt("highScore1_" + i)));
 		g.ShowHighScoreDialog();
-		Assert.Equal("150 20", Game.Text(g.highScoreDialog, "Content/1") + " " + Game.Text(g.highScoreDialog, "Content/10"));
+		Assert.Equal(table[9] + " 20", Game.Text(g.highScoreDialog, "Content/1") + " " + Game.Text(g.highScoreDialog, "Content/10"));
 	}
 
 	// Drop rates 20, 20, 5, 5, 1, 5, 11, 11, 11, 11 in item order; 100 and above drops nothing
@@ -152,7 +155,7 @@ public class RuleTests : GameTest
 		Assert.Equal("" + bombs, MenuTests.Menu().lblRocket.text);
 	}
 
-	// The countdown is shown 0.8 s after the time check (the fade-in holds time for 0.2 s)
+	// The countdown has run 0.8 s when the time is checked again (the fade-in holds time for 0.2 s)
 	[Theory]
 	[InlineData(3726, "1:2:5")]
 	[InlineData(3756, "1:2:35")]
@@ -160,28 +163,13 @@ public class RuleTests : GameTest
 	[InlineData(60, "0:0:59")]
 	public void CountdownShowsHoursMinutesSecondsLeft(int secondsLeft, string text)
 	{
-		bool ready = EZ_Time.isReady, offline = EZ_Time.noInternet;
-		DateTime time = EZ_Time.myDateTime;
-		try
-		{
-			EZ_Time.isReady = true;
-			EZ_Time.noInternet = false;
-			EZ_Time.myDateTime = new DateTime(2030, 1, 2);
-			DateTime last = EZ_Time.myDateTime.AddSeconds(secondsLeft - 86400);
-			Game.Start("MainMenu", () =>
-			{
-				PlayerPrefs.SetInt("LastOpened_Year", last.Year); PlayerPrefs.SetInt("LastOpened_Month", last.Month); PlayerPrefs.SetInt("LastOpened_Day", last.Day);
-				PlayerPrefs.SetInt("LastOpened_Hours", last.Hour); PlayerPrefs.SetInt("LastOpened_Minutes", last.Minute); PlayerPrefs.SetInt("LastOpened_Seconds", last.Second);
-			});
-			var reward = Game.Find<DailyReward>();
-			Assert.False(reward.canGetReward);
-			Assert.Equal(text, reward.inforTime.text);
-		}
-		finally
-		{
-			EZ_Time.isReady = ready;
-			EZ_Time.noInternet = offline;
-			EZ_Time.myDateTime = time;
-		}
+		DateTime now = new DateTime(2030, 1, 2), last = now.AddSeconds(secondsLeft - 86400);
+		Game.Start("MainMenu", () => MenuTests.SaveLastGift(last));
+		var reward = Game.Find<DailyReward>();
+		EZ_Time.myDateTime = now;
+		reward.dayCheck();
+		Engine.Step();
+		Assert.False(reward.canGetReward);
+		Assert.Equal(text, reward.inforTime.text);
 	}
 }
