@@ -277,7 +277,7 @@ public static partial class Scenes
 		GameObject tail = Part("BossLevel3Tail", boss, 0, -100, 500), left = Part("BossLevel3LeftWing", boss, -150, -40, 500), right = Part("BossLevel3RightWing", boss, 150, -10, 500);
 		tail.With<BossLevel3Tail>(t => { t.tailBrokenSprite = Art("tail broken"); t.bulletSpawn = Spawn(tail, 0, -60); t.bulletDelay = 0.8f; t.bulletPrefab = bullet; t.phutlua1 = Flame(tail, -20, 60); t.phutlua2 = Flame(tail, 20, 60); });
 		left.With<BossLevel3LeftWing>(w => { w.wingBrokenSprite = Art("wing broken"); w.bulletSpawn = Spawn(left, 0, -60, -60); w.groupBulletDelay = 1.5f; w.bulletPrefab = bullet; w.phutlua = Flame(left, 0, 40); });
-		right.With<BossLevel3RightWing>(w => { w.wingBrokenSprite = Art("wing broken"); w.bulletSpawn = Spawn(right, 0, -60); w.bulletDelay = 0.4f; w.bulletPrefab = bullet; w.phutlua = Flame(right, 0, 40); });
+		right.With<BossLevel3RightWing>(w => { w.wingBrokenSprite = Art("wing broken"); w.bulletSpawn = Spawn(right, 0, -60, -60); w.bulletDelay = 0.4f; w.bulletPrefab = bullet; w.phutlua = Flame(right, 0, 40); });
 		var b = boss.AddComponent<BossLevel3>();
 		b.tailObject = tail; b.LeftWingObject = left; b.RightWingObject = right;
 		b.bossMovingPosition = new[] { At(0, 420), At(-120, 280), At(120, 280), At(150, 250), At(-150, 250) };

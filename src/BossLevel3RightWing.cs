@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Fires on a fixed interval and turns the spawn point by shootAngle after every shot.
+/// Fires on a fixed interval and turns the spawn point 20 degrees after every shot, back to -60 when it
+/// reaches 60.
 /// </summary>
 public class BossLevel3RightWing : MonoBehaviour {
 
@@ -24,12 +25,13 @@ public class BossLevel3RightWing : MonoBehaviour {
     }
 
     void shoot() {
-        var bullet = (GameObject)Instantiate(this.bulletPrefab, this.bulletSpawn.position, Quaternion.Euler(new Vector3(0,0,20f)));
-        this.bulletSpawn.Rotate(new Vector3(0, 0, this.shootAngle));
-        // eulerAngles.z lies in 0-360, so negative angles read as large values, e.g. -60 reads
-        // 300, which already passes the 60 check.
-        if (this.bulletSpawn.rotation.eulerAngles.z >= this.maxShootAngle) {
+        var bullet = (GameObject)Instantiate(this.bulletPrefab, this.bulletSpawn.position, this.bulletSpawn.rotation);
+        this.bulletSpawn.Rotate(new Vector3(0, 0, this.deltaShootAngle));
+        // shootAngle follows the spawn point's turn from -60, since eulerAngles.z reads -60 as 300.
+        this.shootAngle += this.deltaShootAngle;
+        if (this.shootAngle >= this.maxShootAngle) {
             this.shootAngle = this.minShootAngle;
+            this.bulletSpawn.rotation = Quaternion.Euler(new Vector3(0,0,this.minShootAngle));
         }
     }
 

@@ -10,9 +10,10 @@ public class Bullet3 : MonoBehaviour {
 	public float xSpeed;
 	private float lifeTimeCount;
 	private float lifeTime = 1.5f;
+	private Vector3 spawnPosition;
     // Use this for initialization
     void Start () {
-        
+        spawnPosition = transform.position;
     }
     
     // Update is called once per frame
@@ -44,7 +45,8 @@ public class Bullet3 : MonoBehaviour {
 		} else if (x <= offset) {
 			isGoingRight = true;
 		}
-		transform.position = new Vector3(x,y,0f);
+		// x and y are offsets from where the bullet was spawned.
+		transform.position = spawnPosition + new Vector3(x,y,0f);
 
 	}
 }

@@ -124,6 +124,7 @@ public class DailyReward : MonoBehaviour
         int day = (daysPlay + 1) % 7;
         // The new day is saved before the reward is granted, so dayCheck reads it back on the next
         // run.
+        daysPlay = day;
         PlayerPrefs.SetInt("daysPlay", day);
         if (day == 1)
         {

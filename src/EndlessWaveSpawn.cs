@@ -92,18 +92,16 @@ public class EndlessWaveSpawn : MonoBehaviour
 		if (countTimeAddEnemy >= randomAddTime) {
 			countTimeAddEnemy = 0f;
 			randomAddTime = Random.Range (0f, timeAddNewEnemy);
-			// Only the first two tests are chained. The last if/else always runs, so on every
-			// remainder but 5 it also spawns an aircraft from Range(1,5). For example,
-			// endlessLevel 3 spawns two per tick.
+			// One aircraft per tick: remainders 1 to 5 pick their case, the others Range(1,5).
 			if ((GameController.instance.endlessLevel % 7) == 1) {
 				addRandomAirCraft (0);
 			}else if ((GameController.instance.endlessLevel % 7) == 2) {
 				addRandomAirCraft (1);
-			}if  ((GameController.instance.endlessLevel % 7) == 3) {
+			}else if ((GameController.instance.endlessLevel % 7) == 3) {
 				addRandomAirCraft (2);
-			}if  ((GameController.instance.endlessLevel % 7) == 4) {
+			}else if ((GameController.instance.endlessLevel % 7) == 4) {
 				addRandomAirCraft (3);
-			}if  ((GameController.instance.endlessLevel % 7) == 5) {
+			}else if ((GameController.instance.endlessLevel % 7) == 5) {
 				addRandomAirCraft (4);
 			}else{	
 				addRandomAirCraft(Random.Range(1,5));

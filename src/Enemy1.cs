@@ -76,8 +76,8 @@ public class Enemy1 : MonoBehaviour {
 
 	private void shoot()
 	{
-		// Range(0, 100) gives 0–99. With chanceToShoot 30, values 0–30 pass, which is 31 in 100.
-		if(Random.Range(0, 100) <= chanceToShoot)
+		// Range(0, 100) gives 0–99. With chanceToShoot 30, values 0–29 pass, which is 30 in 100.
+		if(Random.Range(0, 100) < chanceToShoot)
 		{
 			GameObject bullet = Instantiate(bulletPrefab, bulletSpawn.position, Quaternion.identity);
 		}

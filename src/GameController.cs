@@ -639,7 +639,7 @@ public class GameController : MonoBehaviour
 		ht.Add("from", 0);
 		ht.Add("to", totalScore);
 		ht.Add("time", 1f);
-		ht.Add("easytype", iTween.EaseType.linear);
+		ht.Add("easetype", iTween.EaseType.linear);
 		ht.Add("ignoretimescale", true);
 		ht.Add("onupdate", new System.Action<System.Object>((newValue) =>
 			{

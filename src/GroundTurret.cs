@@ -41,7 +41,7 @@ public class GroundTurret : MonoBehaviour {
 
     private void shoot()
     {
-        if(Random.Range(0,100) <= chanceToShoot)
+        if(Random.Range(0,100) < chanceToShoot)
         {
             GameObject bullet = Instantiate(bulletPrefab, bulletSpawn.position, Quaternion.identity);
         }

@@ -257,7 +257,7 @@ public class GunLevel11 : MonoBehaviour
 
 	/// <summary>
 	/// Fires one volley from every spawn point and reschedules itself every delayShoot seconds; the
-	/// loop lasts as long as the object is alive.
+	/// loop lasts until the gun is destroyed.
 	/// </summary>
 	void Shoot ()
 	{
@@ -501,8 +501,10 @@ public class GunLevel11 : MonoBehaviour
 		if (sp && breakerSprite) {
 			sp.sprite = breakerSprite;
 		}
-		// Disabling the component does not cancel pending Invoke calls, so the Shoot loop keeps
-		// rescheduling.
+		// Disabling the component does not cancel pending Invoke calls, so the firing loop is
+		// cancelled here.
+		CancelInvoke ("StateAnim");
+		CancelInvoke ("Shoot");
 		this.enabled = false;
 		GetComponent<Collider2D> ().enabled = false;
 	}

@@ -171,6 +171,8 @@ public class Gunshoot : MonoBehaviour
 			brokenGunMore.sprite = brokenGunSpriteMore;
 		}
 		isDestroyed = true;
+		// A RestoreStatus still pending from the last shot then shows the broken sprites too.
+		ChangeSprite30 ();
 		// Only the first matching boss component is notified; parentBoss must be set, or this
 		// throws.
 		if (this.parentBoss.GetComponent<BossLevel10> () != null) {

@@ -39,7 +39,8 @@ public class Helicopter : MonoBehaviour {
     void Update()
     {
         countTime += Time.deltaTime;
-        transform.position = Vector3.Lerp(transform.position, stopPoint, Time.deltaTime * speed);
+        if (!isRetreat)
+            transform.position = Vector3.Lerp(transform.position, stopPoint, Time.deltaTime * speed);
 
         if(countTime >= timeAllowShoot && !isRetreat)
         {

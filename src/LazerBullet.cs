@@ -28,9 +28,7 @@ public class LazerBullet : MonoBehaviour
 
 	public void LazeBullet ()
 	{
-		// The direction is the position minus maxDistance in y, not a straight down vector, so it
-		// only points straight down when the laser sits near x = 0.
-		RaycastHit2D hit = Physics2D.Raycast (transform.position, transform.position - new Vector3 (0, maxDistance, 0), maxDistance, target);
+		RaycastHit2D hit = Physics2D.Raycast (transform.position, Vector3.down, maxDistance, target);
 		if (hit.collider) {
 			
 			lineRen.SetPosition (0, transform.position);

@@ -52,6 +52,9 @@ public class LoadingScreen : MonoBehaviour {
 		if(fadePanel.GetComponent<ScreenTransitionImageEffect>()==null){
 			fadePanel.AddComponent(typeof(ScreenTransitionImageEffect));
 		}
+		if(fadePanel.GetComponent<CanvasRenderer>()==null){
+			fadePanel.AddComponent(typeof(CanvasRenderer));
+		}
 
         listTextTures = Resources.LoadAll("FadeScene/Masks", typeof(Texture2D));
         if (listTextTures.Length > 0){
@@ -81,7 +84,7 @@ public class LoadingScreen : MonoBehaviour {
 		fade.Add("to", 1f);
 		fade.Add("time", timeFade);
 		fade.Add("delay", 0);
-		fade.Add("easytype", iTween.EaseType.linear);
+		fade.Add("easetype", iTween.EaseType.linear);
 		fade.Add("looptype", iTween.LoopType.none);
 		fade.Add("ignoretimescale", true);
 		fade.Add("onupdate", (System.Action<object>)((newValue) => {  
@@ -117,7 +120,7 @@ public class LoadingScreen : MonoBehaviour {
 		fade.Add("to", 0f);
 		fade.Add("time", timeFade);
 		fade.Add("delay", 0);
-		fade.Add("easytype", iTween.EaseType.linear);
+		fade.Add("easetype", iTween.EaseType.linear);
 		fade.Add("looptype", iTween.LoopType.none);
         fade.Add("ignoretimescale", true);
         fade.Add("onupdate", (System.Action<object>)((newValue) => {

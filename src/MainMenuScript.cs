@@ -645,10 +645,8 @@ public class MainMenuScript : MonoBehaviour {
 				iTweenCallMethod.Move(menu.transform.FindChild("Mark").FindChild("Content").gameObject, new Vector2(0, 813), new Vector2(0,-114), GameConstant.timeFade, 0, true, iTween.EaseType.linear);
 				iTweenCallMethod.Rotation(menu.transform.FindChild ("btMenu").gameObject,Vector3.zero,new Vector3(0,0,360),GameConstant.timeFade, 0, true,iTween.EaseType.linear);
 
-				// CancelInvoke stops every pending Invoke on this script, which also drops a
-				// delayed close of the shop, reward, exit or settings dialog. It restarts the 10 s
-				// auto-close.
-				CancelInvoke();
+				// Restarts the 10 s auto-close; a delayed close of a dialog stays pending.
+				CancelInvoke("unShowMenuAuto");
 				Invoke("unShowMenuAuto", 10.0f);
 			}else {
 				iTweenCallMethod.Move(menu.transform.FindChild("Mark").FindChild("Content").gameObject, new Vector2(0, -114), new Vector2(0,813), GameConstant.timeFade, 0, true, iTween.EaseType.linear);

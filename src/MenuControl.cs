@@ -55,6 +55,10 @@ public class MenuControl : MonoBehaviour{
 	}
 
 	public void rate(){
+		if(!checkServices){
+			return;
+		}
+
 		AudioManager.instance.playClickSound();
 		Services.instance.rate();
 	}
@@ -103,6 +107,10 @@ public class MenuControl : MonoBehaviour{
 	}
 
 	public void feedback(){
+		if(!checkServices){
+			return;
+		}
+
 		AudioManager.instance.playClickSound();
 		Services.instance.EmailUs();
 	}
@@ -246,10 +254,18 @@ public class MenuControl : MonoBehaviour{
 	}
 
 	public void FreeStar(){
+		if(!checkServices){
+			return;
+		}
+
 		Services.instance.ShowRewardedVideo(0);
 	}
 
 	public void FreeBomp(){
+		if(!checkServices){
+			return;
+		}
+
 		Services.instance.ShowRewardedVideo(1);
 	}
 	public void FreeLife(){

@@ -90,14 +90,14 @@ public class MiniBoss2 : MonoBehaviour {
                     guns[i].GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[0];
                 }
 			}
-		}else if(rate>0.5f && rate<0.75f){
+		}else if(rate>0.5f && rate<=0.75f){
 			if(sp.sprite!=breakerSprites[1]){
 				sp.sprite = breakerSprites[1];
                 for (int i = 0; i < guns.Length; i++) {
                     guns[i].GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[1];
                 }
 			}
-		}else if(rate>0.25f && rate<0.5f){
+		}else if(rate>0.25f && rate<=0.5f){
 			if(sp.sprite!=breakerSprites[2]){
 				sp.sprite = breakerSprites[2];
                 for (int i = 0; i < guns.Length; i++) {

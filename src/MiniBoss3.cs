@@ -70,12 +70,12 @@ public class MiniBoss3 : MonoBehaviour {
 				guns.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[0];
 
 			}
-		}else if(rate>0.5f && rate<0.75f){
+		}else if(rate>0.5f && rate<=0.75f){
 			if(sp.sprite!=breakerSprites[1]){
 				sp.sprite = breakerSprites[1];
 				guns.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[1];
 			}
-		}else if(rate>0.25f && rate<0.5f){
+		}else if(rate>0.25f && rate<=0.5f){
 			if(sp.sprite!=breakerSprites[2]){
 				sp.sprite = breakerSprites[2];
 				guns.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[2];

@@ -102,13 +102,13 @@ public class MiniBoss4 : MonoBehaviour {
             sp.sprite = breakerSprites[0];
             guns.gameObject.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[0];
         }
-        else if (rate > 0.5f && rate < 0.75f && sp.sprite != breakerSprites[1])
+        else if (rate > 0.5f && rate <= 0.75f && sp.sprite != breakerSprites[1])
         {
             sp.sprite = breakerSprites[1];
             guns.gameObject.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[1];
 
         }
-        else if (rate > 0.25f && rate < 0.5f && sp.sprite != breakerSprites[2])
+        else if (rate > 0.25f && rate <= 0.5f && sp.sprite != breakerSprites[2])
         {
             sp.sprite = breakerSprites[2];
             guns.gameObject.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[2];
@@ -137,7 +137,7 @@ public class MiniBoss4 : MonoBehaviour {
         // Recoil: the gun kicks from y -6.2 to -3.2 in 0.05 s. The second tween waits those 0.05 s
         // and brings it back, 0.1 s in all, with x held at 0.
         iTween.ValueTo(gameObject, iTween.Hash(
-    "from", -6.2f, "to", -3.2f, "time", 0.05f, "easytype", iTween.EaseType.easeInExpo,
+    "from", -6.2f, "to", -3.2f, "time", 0.05f, "easetype", iTween.EaseType.easeInExpo,
     "onupdate", (System.Action<object>)((t) =>
     {
         guns.transform.localPosition = new Vector2(0, (float)t);
@@ -145,7 +145,7 @@ public class MiniBoss4 : MonoBehaviour {
 ));
 
         iTween.ValueTo(gameObject, iTween.Hash(
-    "from", -3.2f, "to", -6.2f, "time", 0.05f, "delay", 0.05f, "easytype", iTween.EaseType.easeOutExpo,
+    "from", -3.2f, "to", -6.2f, "time", 0.05f, "delay", 0.05f, "easetype", iTween.EaseType.easeOutExpo,
     "onupdate", (System.Action<object>)((t) =>
     {
         guns.transform.localPosition = new Vector2(0, (float)t);

@@ -143,7 +143,7 @@ public class MiniBoss5 : MonoBehaviour {
                 guns[i].gameObject.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[0];
             }
         }
-        else if (rate > 0.5f && rate < 0.75f && sp.sprite != breakerSprites[1])
+        else if (rate > 0.5f && rate <= 0.75f && sp.sprite != breakerSprites[1])
         {
             sp.sprite = breakerSprites[1];
             for (int i = 0; i < guns.Length; i++)
@@ -151,7 +151,7 @@ public class MiniBoss5 : MonoBehaviour {
                 guns[i].gameObject.GetComponent<SpriteRenderer>().sprite = gunBreakerSprites[1];
             }
         }
-        else if (rate > 0.25f && rate < 0.5f && sp.sprite != breakerSprites[2])
+        else if (rate > 0.25f && rate <= 0.5f && sp.sprite != breakerSprites[2])
         {
             sp.sprite = breakerSprites[2];
             for (int i = 0; i < guns.Length; i++)
@@ -183,7 +183,7 @@ public class MiniBoss5 : MonoBehaviour {
         // Each call's own i is captured, so each tween moves its own gun. The recoil is y -39.4 to
         // -36.4 and back in 0.1 s, keeping the gun's x.
         iTween.ValueTo(gameObject, iTween.Hash(
-    "from", -39.4f, "to", -36.4f, "time", 0.05f, "easytype", iTween.EaseType.easeInExpo,
+    "from", -39.4f, "to", -36.4f, "time", 0.05f, "easetype", iTween.EaseType.easeInExpo,
     "onupdate", (System.Action<object>)((t) =>
     {
         guns[i].transform.localPosition = new Vector2(guns[i].transform.localPosition.x, (float)t);
@@ -191,7 +191,7 @@ public class MiniBoss5 : MonoBehaviour {
 ));
 
         iTween.ValueTo(gameObject, iTween.Hash(
-    "from", -36.4f, "to", -39.4f, "time", 0.05f, "delay", 0.05f, "easytype", iTween.EaseType.easeOutExpo,
+    "from", -36.4f, "to", -39.4f, "time", 0.05f, "delay", 0.05f, "easetype", iTween.EaseType.easeOutExpo,
     "onupdate", (System.Action<object>)((t) =>
     {
         guns[i].transform.localPosition = new Vector2(guns[i].transform.localPosition.x, (float)t);

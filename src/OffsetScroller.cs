@@ -49,10 +49,10 @@ public class OffsetScroller : MonoBehaviour
 
         float cameraSize = 2.0f * Camera.main.orthographicSize;
 
-        float backgroundWidth = cameraSize * width/height;
+        float backgroundWidth = cameraSize * planeCam.aspect;
 
-       // The quad matches the camera height. For example, orthographicSize 5 gives 10 units tall
-       // and 10 * 720/1280 = 5.625 wide.
+       // The quad matches the camera height and aspect. For example, orthographicSize 5 gives 10
+       // units tall and, at the forced 720/1280, 10 * 0.5625 = 5.625 wide.
        transform.localScale = new Vector3(backgroundWidth, cameraSize, 1);
 
 		// This equals cameraSize * scrollSpeed, so the runway moves the same world distance per

@@ -150,9 +150,6 @@ public class PlayerController : MonoBehaviour {
 		gameObject.GetComponent<SpriteRenderer> ().enabled = true;
 		gameObject.GetComponent<BoxCollider2D> ().enabled = true;
 		GetComponent<PlayerAttribute>().health = GetComponent<PlayerAttribute> ().maxHealth;
-		// The plane tweens from the prepare position to the start position, and ready() runs when
-		// the tween finishes to give back movement and shooting.
-		goToPos (GameController.instance.preparePos, GameController.instance.startPos, 0.5f, 0);
 		// Each held power-up is dropped as an item at the death position before the flags are
 		// cleared below; reordering would drop nothing.
 		if (IS_FIREBALL == true) {
@@ -179,6 +176,9 @@ public class PlayerController : MonoBehaviour {
 		if (bulletUpgrade > 0) {
 			GameController.instance.spawnItemWhenDie (this.transform.position, 30);
 		}
+		// Only then does the plane tween from the prepare position to the start position; ready()
+		// runs when the tween finishes to give back movement and shooting.
+		goToPos (GameController.instance.preparePos, GameController.instance.startPos, 0.5f, 0);
 		// Flags are reset here and StopAllItem also turns off the shield, invincibility tint and
 		// wingmen, so the new life starts with no power-ups.
 		bulletUpgrade = 0;
@@ -240,6 +240,10 @@ public class PlayerController : MonoBehaviour {
 			return;
 		}		
 		if (IS_INVINCIBLE == true) {
+			return;
+		}
+		// A second hit in the frame of death, after the collider went off, is no second death.
+		if (GetComponent<BoxCollider2D> ().enabled == false) {
 			return;
 		}
 		// Damage is reduced by the defense upgrade but never below 1 or above 10000 per hit; e.g.

@@ -28,9 +28,7 @@ public class PlayerRocket : MonoBehaviour {
 		// After 6 unpaused seconds the rocket stops homing and is destroyed 2 seconds later.
 		if (selfDestroyTime > 6) {
 			goForwardAndDestroy();
-		}
-
-		if (target != null) {
+		} else if (target != null) {
 			targetDir = target.transform.position - transform.position;
 			float angle = Mathf.Atan2 (targetDir.y, targetDir.x) * Mathf.Rad2Deg;
 			transform.rotation = Quaternion.Lerp (transform.rotation, 

@@ -56,7 +56,7 @@ public class Tank01 : MonoBehaviour {
         {
             return;
         }
-        if (Random.Range(0, 100) <= chanceToShoot)
+        if (Random.Range(0, 100) < chanceToShoot)
         {
             GameObject bullet = Instantiate(bulletPrefab, bulletSpawn.position, Quaternion.identity);
             // Parented to the tank, so the bullet moves with it and is destroyed along with it.

@@ -50,10 +50,11 @@ public class Tank02 : MonoBehaviour {
     {
         this.GetComponent<SpriteRenderer>().sprite = blowSprite;
         tankHead.SetActive(false);
+        canShoot = false;
     }
     private void shoot()
     {
-        if (tempChanceToShoot <= chanceToShoot)
+        if (tempChanceToShoot < chanceToShoot)
         {
             // Counts only while armed, so the first shell leaves after one full bulletDelay, 0.2 s
             // by default.
@@ -73,7 +74,7 @@ public class Tank02 : MonoBehaviour {
         float angle = Mathf.Atan2(targetDir.y, targetDir.x) * Mathf.Rad2Deg;
         tankHead.transform.rotation = Quaternion.Lerp(tankHead.transform.rotation, Quaternion.AngleAxis(angle + 90, Vector3.forward), rotateSpeed * Time.deltaTime);
         
-        // canShoot is never cleared, so once armed the burst runs to the end.
+        // Once armed the burst runs to the end, unless the tank is destroyed first.
         if (canShoot)
         {
             shoot();

@@ -27,7 +27,7 @@ public static class iTweenCallMethod
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easytype", easyType);
+		hashTable.Add ("easetype", easyType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		// The name lets iTween find and stop this tween by name while it runs.
@@ -67,7 +67,7 @@ public static class iTweenCallMethod
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easytype", easyType);
+		hashTable.Add ("easetype", easyType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);
@@ -99,7 +99,7 @@ public static class iTweenCallMethod
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easytype", easyType);
+		hashTable.Add ("easetype", easyType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);
@@ -144,7 +144,7 @@ public static class iTweenCallMethod
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easytype", easyType);
+		hashTable.Add ("easetype", easyType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);
@@ -189,7 +189,7 @@ public static class iTweenCallMethod
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easytype", easyType);
+		hashTable.Add ("easetype", easyType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);

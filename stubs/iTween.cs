@@ -1,5 +1,5 @@
 // Plain stand-in for the iTween animation asset (ValueTo and Hash only), written from the scripts' calls.
-// Easing is kept linear; keys are read as the scripts spell them.
+// Keys are read as the scripts spell them; "easetype" picks the curve, linear when it is missing.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -14,6 +14,7 @@ public class iTween : MonoBehaviour
 	float delay, time, elapsed;
 	bool realTime, backwards;
 	LoopType loopType;
+	EaseType easeType;
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -34,6 +35,7 @@ public class iTween : MonoBehaviour
 		tween.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
 		tween.realTime = args.ContainsKey("ignoretimescale") && (bool)args["ignoretimescale"];
 		tween.loopType = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
+		tween.easeType = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
 	}
 
 	static object Normalize(object value)
@@ -63,8 +65,18 @@ public class iTween : MonoBehaviour
 		}
 	}
 
+	// Exponential curves: easeIn starts slow, easeOut ends slow, easeInOut does both
+	static float Ease(EaseType type, float t)
+	{
+		if (t <= 0f || t >= 1f || type == EaseType.linear) return t;
+		if (type == EaseType.easeInExpo) return (float)Math.Pow(2, 10f * (t - 1f));
+		if (type == EaseType.easeOutExpo) return 1f - (float)Math.Pow(2, -10f * t);
+		return t < 0.5f ? (float)Math.Pow(2, 20f * t - 10f) / 2f : 1f - (float)Math.Pow(2, 10f - 20f * t) / 2f;
+	}
+
 	object Value(float t)
 	{
+		t = Ease(easeType, t);
 		if (to is float b) return (float)from + (b - (float)from) * t;
 		if (to is Vector2 v2) { var a = (Vector2)from; return new Vector2(a.x + (v2.x - a.x) * t, a.y + (v2.y - a.y) * t); }
 		if (to is Vector3 v3) { var a = (Vector3)from; return new Vector3(a.x + (v3.x - a.x) * t, a.y + (v3.y - a.y) * t, a.z + (v3.z - a.z) * t); }

@@ -65,6 +65,30 @@ public class BossTests : GameTest
 		Assert.Equal(0, g.bossHealthUI.fillAmount);
 	}
 
+	// Level 3's right wing fires along its spawn point, turning it 20 degrees a shot from -60
+	[Fact]
+	public void Level3RightWingSweepsItsShots()
+	{
+		Game.Level(3, seed: Rated);
+		var wave = Game.Find<BigBossWave>();
+		wave.gameObject.SendMessage("spawnBoss");
+		Engine.Step();
+		var right = Game.Find<BossLevel3RightWing>();
+		Assert.True(Engine.RunUntil(() =>
+		{
+			foreach (EnemyAttribute part in Parts(wave.bossObject)) if (part.allowTakeDamage && part.gameObject != right.gameObject) part.takeHit(part.health);
+			return right.allowToShoot;
+		}, 20));
+		var old = new HashSet<EBullet4>(UnityEngine.Object.FindObjectsOfType<EBullet4>());
+		var angles = new List<float>();
+		Engine.RunUntil(() =>
+		{
+			foreach (EBullet4 shot in UnityEngine.Object.FindObjectsOfType<EBullet4>()) if (old.Add(shot)) angles.Add(Mathf.RoundToInt(shot.transform.rotation.eulerAngles.z) % 360);
+			return angles.Count == 7;
+		}, 4);
+		Assert.Equal(new float[] { 300, 320, 340, 0, 20, 40, 300 }, angles);
+	}
+
 	// A destroyed GunLevel11 that is hit again reports again; it still counts once
 	[Fact]
 	public void AGunReportedTwiceCountsOnce()
@@ -79,6 +103,28 @@ public class BossTests : GameTest
 		Assert.False(boss.explosion.activeSelf);
 		guns[10].takeHit(1000);
 		Assert.True(boss.explosion.activeSelf);
+	}
+
+	// A destroyed gun stops firing: GunLevel11's volley loop, and Gunshoot's shot flash shows the broken sprite
+	[Fact]
+	public void DestroyedGunsStopFiring()
+	{
+		Game.Level(10);
+		Game.Find<BigBossWave>().gameObject.SendMessage("spawnBoss");
+		GunLevel11 gun = Game.Find<BossHesManAppearEffect>().guns[1];
+		Assert.True(Engine.RunUntil(() => gun.fireStack[0].activeSelf, 8));
+		gun.GetComponent<EnemyAttribute>().takeHit(1000);
+		Engine.Run(0.2f);
+		Assert.False(Engine.RunUntil(() => gun.fireStack[0].activeSelf, 6));
+
+		Game.Level(9);
+		Game.Find<BigBossWave>().gameObject.SendMessage("spawnBoss");
+		Engine.Step();
+		Gunshoot shooter = Game.Find<BossLevel10>().gunObjects[0].GetComponent<Gunshoot>();
+		Assert.True(Engine.RunUntil(() => shooter.currentSprite.sprite == shooter.whenShoot, 8));
+		shooter.GetComponent<EnemyAttribute>().takeHit(1000);
+		Engine.Run(1);
+		Assert.Equal(shooter.brokenGun, shooter.currentSprite.sprite);
 	}
 
 	// Endless: bossList[endlessLevel - 1] comes from "BossSpawn"; beating it scores 2000 and schedules the next

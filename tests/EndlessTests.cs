@@ -20,6 +20,21 @@ public class EndlessTests : GameTest
 		Assert.NotNull(Game.Find<BossLevel10X>());
 	}
 
+	// Round 3 (remainder 3 by 7) brings one single aircraft a spawn tick, not two
+	[Fact]
+	public void EachSpawnTickBringsOneAircraft()
+	{
+		var g = Game.Level(0);
+		g.endlessLevel = 3;
+		var spawn = Game.Find<EndlessWaveSpawn>();
+		spawn.timeAddNewEnemy = 0;
+		Engine.Run(6.1f);
+		Func<EnemyAttribute[]> planes = () => UnityEngine.Object.FindObjectsOfType<EnemyAttribute>().Where(e => e.name == spawn.enemyPrefab[0].name + "(Clone)").ToArray();
+		var before = planes();
+		Engine.Step();
+		Assert.Single(planes().Except(before));
+	}
+
 	// A failed endless run shows a star per round beyond the first, at most three, and keeps them; a normal level shows none
 	[Theory]
 	[InlineData(0, 1, 0)]

@@ -31,6 +31,15 @@ public class LevelSelectTests : GameTest
 		Assert.Equal(1, GameController.instance.selectedLevel);
 	}
 
+	// With no fade panel set, the camera stands in for it and the fade still opens the level
+	[Fact]
+	public void FadeInWithoutAFadePanelOpensTheLevel()
+	{
+		Game.Start("LevelSelect");
+		LoadingScreen.instance.FadeIn("Level1");
+		Assert.True(Engine.RunUntil(() => Scene() == "Level1", 2));
+	}
+
 	[Fact]
 	public void LockedLevelStaysShutAndBackOpensMainMenu()
 	{

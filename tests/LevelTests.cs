@@ -75,6 +75,7 @@ public class LevelTests : GameTest
 		var player = g.player.GetComponent<PlayerController>();
 		g.life = 1;
 		player.takeHit(1000);
+		player.takeHit(1000);
 		Engine.Run(1.5f);
 		Assert.Equal(0, g.life);
 		Assert.Equal(40, Health(g).health);
@@ -98,6 +99,8 @@ public class LevelTests : GameTest
 		g.pauseGame();
 		Assert.True(g.dialogPauseGame.activeSelf);
 		Assert.Equal(0, Time.timeScale);
+		Engine.Step(3);
+		Assert.InRange(g.dialogPauseGame.transform.localScale.x, 0, 0.1f);
 		Assert.Equal("showads()", Game.AndroidSince(mark).Last());
 		g.ShowHighScoreDialog();
 		Assert.Equal(new[] { "1200", "500", "300", "...", "...", "...", "...", "...", "...", "..." },
@@ -111,6 +114,21 @@ public class LevelTests : GameTest
 		g.YesRestartDialog();
 		Assert.True(Engine.RunUntil(() => GameController.instance != g, 1));
 		Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+	}
+
+	// Without the forced aspect the background keeps the camera's height and takes the camera's own aspect
+	[Fact]
+	public void BackgroundWithoutAForcedAspectStretchesToTheCamera()
+	{
+		Game.Level(1);
+		Camera.main.aspect = 0.5f;
+		var go = new GameObject("background");
+		go.SetActive(false);
+		go.AddComponent<Renderer>();
+		go.AddComponent<OffsetScroller>().cameraAspect = false;
+		go.SetActive(true);
+		Assert.Equal(640, go.transform.localScale.x, 3);
+		Assert.Equal(1280, go.transform.localScale.y, 3);
 	}
 
 	[Fact]

@@ -57,6 +57,33 @@ public class PlayerTests : GameTest
 		Assert.InRange(Time.time - taken, 2.9f, 3.1f);
 	}
 
+	[Fact]
+	public void FireballsWeaveUpFromThePlane()
+	{
+		var g = Game.Level(1);
+		Take(g, ItemController.ItemType.Fireball);
+		Engine.Run(0.6f);
+		Vector3 plane = g.player.transform.position;
+		Bullet3[] balls = UnityEngine.Object.FindObjectsOfType<Bullet3>();
+		Assert.NotEmpty(balls);
+		Assert.All(balls, b => Assert.InRange(b.transform.position.y - plane.y, 0, 200));
+		Assert.All(balls, b => Assert.InRange(b.transform.position.x - plane.x, -50, 150));
+	}
+
+	[Fact]
+	public void ItemsHeldAtDeathDropWhereThePlaneDied()
+	{
+		var g = Game.Level(1);
+		PlayerController player = Take(g, ItemController.ItemType.Fireball);
+		g.player.transform.position = new Vector3(200, -300, 0);
+		player.takeHit(1000);
+		Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ItemController>().Any(), 1));
+		Vector3 drop = Game.Find<ItemController>().transform.position;
+		Assert.Equal(ItemController.ItemType.Fireball, Game.Find<ItemController>().itemType);
+		Assert.Equal(200, drop.x, 1);
+		Assert.InRange(drop.y, -320, -280);
+	}
+
 	// Levels 2 to 9 unlock the next level's achievement while online, once (the id is saved as a key)
 	[Theory]
 	[InlineData(2, "ACHIEVEMENT_LEVEL_3_UNLOCKED_ID")]
