@@ -135,7 +135,7 @@ public class MiniBoss2 : MonoBehaviour {
                 to[i] = (guns[i].transform.eulerAngles.z - 10 > 180) ? (guns[i].transform.eulerAngles.z - 10) - 360 : guns[i].transform.eulerAngles.z - 10;
             }
         }
-        iTween.ValueTo(gameObject, iTween.Hash("from", fr[i], "to", to[i], "time", 1f, "typeloop", iTween.LoopType.none, "onupdate", (System.Action<object>)((newValue) => {  
+        iTween.ValueTo(gameObject, iTween.Hash("from", fr[i], "to", to[i], "time", 1f, "looptype", iTween.LoopType.none, "onupdate", (System.Action<object>)((newValue) => {  
             guns[i].transform.eulerAngles = new Vector3(0,0,(float)newValue);
         })));
         n++;

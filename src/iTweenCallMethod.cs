@@ -17,9 +17,9 @@ public static class iTweenCallMethod
 	/// <param name="time">Time.</param>
 	/// <param name="delay">Delay.</param>
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
-	/// <param name="easyType">Easy type.</param>
+	/// <param name="easeType">Ease type.</param>
 	/// <param name="name">Name.</param>
-	public static void Move (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
+	public static void Move (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easeType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		// Hashtable.Add throws on a repeated key, so each option must be added only once.
 		Hashtable hashTable = new Hashtable ();
@@ -27,7 +27,7 @@ public static class iTweenCallMethod
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easetype", easyType);
+		hashTable.Add ("easetype", easeType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		// The name lets iTween find and stop this tween by name while it runs.
@@ -58,16 +58,16 @@ public static class iTweenCallMethod
 	/// <param name="time">Time.</param>
 	/// <param name="delay">Delay.</param>
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
-	/// <param name="easyType">Easy type.</param>
+	/// <param name="easeType">Ease type.</param>
 	/// <param name="name">Name.</param>
-	public static void Scale (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
+	public static void Scale (GameObject go, Vector2 fr, Vector2 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easeType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		Hashtable hashTable = new Hashtable ();
 		hashTable.Add ("from", fr);
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easetype", easyType);
+		hashTable.Add ("easetype", easeType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);
@@ -90,16 +90,16 @@ public static class iTweenCallMethod
 	/// <param name="time">Time.</param>
 	/// <param name="delay">Delay.</param>
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
-	/// <param name="easyType">Easy type.</param>
+	/// <param name="easeType">Ease type.</param>
 	/// <param name="name">Name.</param>
-	public static void Color (GameObject go, Color fr, Color to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name, iTween.LoopType loopType)
+	public static void Color (GameObject go, Color fr, Color to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easeType, string name, iTween.LoopType loopType)
 	{
 		Hashtable hashTable = new Hashtable ();
 		hashTable.Add ("from", fr);
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easetype", easyType);
+		hashTable.Add ("easetype", easeType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);
@@ -135,16 +135,16 @@ public static class iTweenCallMethod
 	/// <param name="time">Time.</param>
 	/// <param name="delay">Delay.</param>
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
-	/// <param name="easyType">Easy type.</param>
+	/// <param name="easeType">Ease type.</param>
 	/// <param name="name">Name.</param>
-	public static void Alpha (GameObject go, float fr, float to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
+	public static void Alpha (GameObject go, float fr, float to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easeType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		Hashtable hashTable = new Hashtable ();
 		hashTable.Add ("from", fr);
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easetype", easyType);
+		hashTable.Add ("easetype", easeType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);
@@ -180,16 +180,16 @@ public static class iTweenCallMethod
 	/// <param name="time">Time.</param>
 	/// <param name="delay">Delay.</param>
 	/// <param name="ignoreTimeScale">If set to <c>true</c> ignore time scale.</param>
-	/// <param name="easyType">Easy type.</param>
+	/// <param name="easeType">Ease type.</param>
 	/// <param name="name">Name.</param>
-	public static void Rotation (GameObject go, Vector3 fr, Vector3 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easyType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
+	public static void Rotation (GameObject go, Vector3 fr, Vector3 to, float time, float delay, bool ignoreTimeScale, iTween.EaseType easeType, string name = null, iTween.LoopType loopType = iTween.LoopType.none)
 	{
 		Hashtable hashTable = new Hashtable ();
 		hashTable.Add ("from", fr);
 		hashTable.Add ("to", to);
 		hashTable.Add ("time", time);
 		hashTable.Add ("delay", delay);
-		hashTable.Add ("easetype", easyType);
+		hashTable.Add ("easetype", easeType);
 		hashTable.Add ("ignoretimescale", ignoreTimeScale);
 		hashTable.Add ("looptype", loopType);
 		hashTable.Add ("name", name);
