@@ -16,8 +16,7 @@ public class GameConstant
     public static string NUCLEAR_LEFT = "nuclearLeft";
     public static string LIFE_LEFT = "life";
 
-    public static
-    string ATTACK_ADDED = "atkAdded";
+    public static string ATTACK_ADDED = "atkAdded";
     public static string DEF_ADDED = "defAdded";
     public static string SP_ADDED = "spAdded";
 
@@ -84,9 +83,7 @@ public class GameConstant
             unlockLevel(i);
             return 1;
         }
-        return 
-            
-            PlayerPrefs.GetInt(UNLOCK_LEVEL + i, 0);
+        return PlayerPrefs.GetInt(UNLOCK_LEVEL + i, 0);
 	}
 	public static void unlockLevel(int level)
 	{
